@@ -106,6 +106,7 @@ public class MyMenuManager : MonoBehaviour {
 		public int brake;public int minbrake;public int maxbrake;
 
 		public MyCar(string nam, int pow, int nit, int br) {
+			name = nam;
 			power = pow;
 			nitro = nit;
 			brake = br;
@@ -135,12 +136,6 @@ public class MyMenuManager : MonoBehaviour {
 
 		//Set the username and welcome text
 		username = PlayerPrefs.GetString("username", "user");
-		// "user" is both the default and a sentinel, so a player who never saved a name gets the
-		// nickname panel. SwitchStatus(1) below hides that panel again, so it is closed by the
-		// time Start ends.
-		if (username == "user") {
-			ChangeMyName();
-		}
 		mainPanel.usernametext.text = "Hello " + username;
 		//Set the wallpaper's name
 		usernameWalltext.text = username;
@@ -148,6 +143,11 @@ public class MyMenuManager : MonoBehaviour {
 
 		//Set panels
 		SwitchStatus(1);
+		// "user" is both the default and a sentinel, so a player who never saved a name gets the
+		// nickname panel. It opens after SwitchStatus(1), which hides it.
+		if (username == "user") {
+			ChangeMyName();
+		}
 
 		//Load the current car and the owned cars
 		currentCar = PlayerPrefs.GetInt("CurrentCar");
@@ -273,10 +273,9 @@ public class MyMenuManager : MonoBehaviour {
 	{
 		switch (num) {
 			case 1:
-				// Each upgrade costs a flat 3000 and adds 5 points. The check is power < maxPower,
-				// not power + 5 <= maxPower, so a value that is not on a 5-step from the minimum
-				// can go past the max by up to 4.
-				if (money >= 3000 && carHolder.cars[currentCar].power < carHolder.cars[currentCar].maxPower && ownedCars[currentCar]) {
+				// Each upgrade costs a flat 3000 and adds 5 points, and only while that stays within
+				// the max.
+				if (money >= 3000 && carHolder.cars[currentCar].power + 5 <= carHolder.cars[currentCar].maxPower && ownedCars[currentCar]) {
 					carHolder.cars[currentCar].power += 5;
 					PlayerPrefs.SetInt("Car" + currentCar + "pow", carHolder.cars[currentCar].power);
 					UpdateMoney(-3000);
@@ -286,7 +285,7 @@ public class MyMenuManager : MonoBehaviour {
 					return;
 				} break;
 			case 2:
-				if (money >= 3000 && carHolder.cars[currentCar].nitro < carHolder.cars[currentCar].maxnitro && ownedCars[currentCar]) {
+				if (money >= 3000 && carHolder.cars[currentCar].nitro + 5 <= carHolder.cars[currentCar].maxnitro && ownedCars[currentCar]) {
 					carHolder.cars[currentCar].nitro += 5;
 					PlayerPrefs.SetInt("Car" + currentCar + "nit", carHolder.cars[currentCar].nitro);
 					UpdateMoney(-3000);
@@ -294,7 +293,7 @@ public class MyMenuManager : MonoBehaviour {
 					return;
 				} break;
 			case 3:
-				if (money >= 3000 && carHolder.cars[currentCar].brake < carHolder.cars[currentCar].maxbrake && ownedCars[currentCar]) {
+				if (money >= 3000 && carHolder.cars[currentCar].brake + 5 <= carHolder.cars[currentCar].maxbrake && ownedCars[currentCar]) {
 					carHolder.cars[currentCar].brake += 5;
 					PlayerPrefs.SetInt("Car" + currentCar + "bra", carHolder.cars[currentCar].brake);
 					UpdateMoney(-3000);
@@ -396,12 +395,11 @@ public class MyMenuManager : MonoBehaviour {
 		popUpPanel.Ok.SetActive(false);
 		popUpPanel.popUpPanelPrefab.SetActive(true);
 		// Prices are kept as negative numbers so PopUpAnswer can pass them straight to UpdateMoney
-		// as a deduction. For example, a 5000 car is stored as -5000. Because of this the prompt
-		// formats a negative amount.
+		// as a deduction. For example, a 5000 car is stored as -5000. The prompt shows it positive.
 		iambuyingForThisPrice = carHolder.cars[currentCar].price * -1;
 		iambuyingCar = true;
 		iambuyingMap = false;
-		popUpPanel.titleText.text = "Would you like to buy this car for " + iambuyingForThisPrice.ToString("C0") + " ?";
+		popUpPanel.titleText.text = "Would you like to buy this car for " + (iambuyingForThisPrice * -1).ToString("C0") + " ?";
 	}
 	public void BuyMap(int num) {
 		popUpPanel.Yes.SetActive(true);
@@ -413,7 +411,7 @@ public class MyMenuManager : MonoBehaviour {
 		iambuyingForThisPrice = -15000;
 		iambuyingCar = false;
 		iambuyingMap = true;
-		popUpPanel.titleText.text = "Would you like to buy this map for " + iambuyingForThisPrice.ToString("C0") + " ?";
+		popUpPanel.titleText.text = "Would you like to buy this map for " + (iambuyingForThisPrice * -1).ToString("C0") + " ?";
 
 	}
 	public void PopUpAnswer(int num) {
