@@ -11,6 +11,7 @@ using Xunit;
 //The menu's jobs, in the example's scene, tapped as the example taps it
 public class MenuTests {
 	private readonly StringWriter output = new StringWriter();
+	private MenuScene scene;
 
 	public MenuTests() {
 		PlayerPrefs.DeleteAll();
@@ -18,8 +19,8 @@ public class MenuTests {
 		Console.SetOut(output);
 	}
 	//Opens the menu with what is saved, then taps the commands
-	private static MyMenuManager Open(params string[] commands) {
-		MenuScene scene = new MenuScene();
+	private MyMenuManager Open(params string[] commands) {
+		scene = new MenuScene();
 		scene.Start();
 		foreach (string command in commands) {
 			scene.Press(command);
@@ -112,15 +113,15 @@ public class MenuTests {
 		MyMenuManager menu = Open("SwitchStatus 2");
 		Assert.True(menu.settingsPanel.settingPanelPrefab.activeSelf);
 		Assert.False(menu.mainPanel.mainPanelPrefab.activeSelf);
-		menu.gameObject.SendMessage("SwitchStatus", 5);
+		scene.Press("SwitchStatus 5");
 		Assert.True(menu.upgradePanel.upgradePanelPrefab.activeSelf && menu.builtInCanvas.statPanelPrefab.activeSelf);
 		Assert.False(menu.settingsPanel.settingPanelPrefab.activeSelf || menu.builtInCanvas.adPanelPrefab.activeSelf);
-		menu.gameObject.SendMessage("SwitchStatus", 6);
+		scene.Press("SwitchStatus 6");
 		Assert.True(menu.mapPanel.mapPanelPrefab.activeSelf);
 		Assert.False(menu.upgradePanel.upgradePanelPrefab.activeSelf);
-		menu.gameObject.SendMessage("SwitchStatus", 3);
+		scene.Press("SwitchStatus 3");
 		Assert.False(menu.mapPanel.mapPanelPrefab.activeSelf || menu.mainPanel.mainPanelPrefab.activeSelf);
-		menu.gameObject.SendMessage("SwitchStatus", 1);
+		scene.Press("SwitchStatus 1");
 		Assert.True(menu.mainPanel.mainPanelPrefab.activeSelf);
 	}
 
@@ -193,7 +194,7 @@ public class MenuTests {
 		PlayerPrefs.SetInt("Money", 8000);
 		MyMenuManager menu = Open("SwitchStatus 5", "NextCar", "BuyCar");
 		Assert.Equal("Would you like to buy this car for $5,000 ?", menu.popUpPanel.titleText.text);
-		menu.gameObject.SendMessage("PopUpAnswer", 1);
+		scene.Press("PopUpAnswer 1");
 		Assert.True(PlayerPrefs.HasKey("Car1"));
 		Assert.Equal(110, PlayerPrefs.GetInt("Car1pow"));
 		Assert.Equal(3000, PlayerPrefs.GetInt("Money"));
@@ -209,7 +210,7 @@ public class MenuTests {
 		Assert.True(menu.popUpPanel.Ok.activeSelf);
 		Assert.False(menu.popUpPanel.Yes.activeSelf || menu.popUpPanel.No.activeSelf);
 		Assert.False(PlayerPrefs.HasKey("Car1"));
-		menu.gameObject.SendMessage("PopUpAnswer", 0);
+		scene.Press("PopUpAnswer 0");
 		Assert.False(menu.popUpPanel.popUpPanelPrefab.activeSelf);
 		Assert.Equal(1000, PlayerPrefs.GetInt("Money", 1000));
 	}
@@ -219,7 +220,7 @@ public class MenuTests {
 		PlayerPrefs.SetInt("Money", 20000);
 		MyMenuManager menu = Open("SwitchStatus 6", "BuyMap 2");
 		Assert.Equal("Would you like to buy this map for $15,000 ?", menu.popUpPanel.titleText.text);
-		menu.gameObject.SendMessage("PopUpAnswer", 1);
+		scene.Press("PopUpAnswer 1");
 		Assert.True(PlayerPrefs.HasKey("Map2"));
 		Assert.Equal(5000, PlayerPrefs.GetInt("Money"));
 		Assert.False(menu.mapPanel.lockImages[2].activeSelf);
