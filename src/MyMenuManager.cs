@@ -125,14 +125,19 @@ public class MyMenuManager : MonoBehaviour {
 		//If not authenticated try to authenticate
 		if (!Social.localUser.authenticated) {
 			Social.localUser.Authenticate((bool success) => {
+				//Sign-in ends later, so check for achievements and leaderboards once signed in
+				if (success) {
+					CheckAchievement();
+					CheckLeaderBoard();
+				}
 			});
 
 
+		} else {
+			//Check for achievements and leaderboards
+			CheckAchievement();
+			CheckLeaderBoard();
 		}
-
-		//Check for achievements and leaderboards
-		CheckAchievement();
-		CheckLeaderBoard();
 
 		//Set the username and welcome text
 		username = PlayerPrefs.GetString("username", "user");
@@ -586,12 +591,16 @@ public class MyMenuManager : MonoBehaviour {
 		//Quality
 		if (PlayerPrefs.GetInt("Quality", 1) == 1) {
 			settingsPanel.qualityText.text = "Simple";
+			QualitySettings.SetQualityLevel(0);
 		} else if (PlayerPrefs.GetInt("Quality", 1) == 2) {
 			settingsPanel.qualityText.text = "Medium";
+			QualitySettings.SetQualityLevel(1);
 		} else if (PlayerPrefs.GetInt("Quality", 1) == 3) {
 			settingsPanel.qualityText.text = "High";
+			QualitySettings.SetQualityLevel(2);
 		} else if (PlayerPrefs.GetInt("Quality", 1) == 4) {
 			settingsPanel.qualityText.text = "Fantastic";
+			QualitySettings.SetQualityLevel(3);
 		}
 		//Difficulty
 		if (PlayerPrefs.GetInt("Diff", 1) == 1) {

@@ -48,6 +48,7 @@ public class MenuTests {
 		Assert.Equal(0, AudioListener.volume);
 		Assert.False(menu.settingsPanel.soundToggle.isOn);
 		Assert.Equal("High", menu.settingsPanel.qualityText.text);
+		Assert.Equal(2, QualitySettings.GetQualityLevel());
 		Assert.True(menu.carHolder.cars[1].prefab.activeSelf);
 		Assert.All(menu.moneyTexts.moneyText, text => Assert.Equal("$5,000", text.text));
 	}
