@@ -253,20 +253,20 @@ public class MyMenuManager : MonoBehaviour {
 		upgradePanel.nameText.text = carHolder.cars[currentCar].name;
 		upgradePanel.priceText.text = carHolder.cars[currentCar].price.ToString("C0");
 
-		builtInCanvas.powerSlider.value = (float)carHolder.cars[currentCar].power;
-		builtInCanvas.maxpowerSlider.value = (float)carHolder.cars[currentCar].maxPower;
+		builtInCanvas.powerSlider.value = carHolder.cars[currentCar].power;
+		builtInCanvas.maxpowerSlider.value = carHolder.cars[currentCar].maxPower;
 		// The level is the number of 5-point steps above the minimum, plus one. For example, with
 		// minPower 100 and power 115 it shows (15 / 5) + 1 = lv4. Integer division drops any
 		// remainder that is not a multiple of 5.
 		builtInCanvas.powerlvltext.text = "lv" + (((carHolder.cars[currentCar].power - carHolder.cars[currentCar].minPower) / 5) +1).ToString();
 
 
-		builtInCanvas.nitroSlider.value = (float)carHolder.cars[currentCar].nitro;
-		builtInCanvas.maxnitroSlider.value = (float)carHolder.cars[currentCar].maxnitro;
+		builtInCanvas.nitroSlider.value = carHolder.cars[currentCar].nitro;
+		builtInCanvas.maxnitroSlider.value = carHolder.cars[currentCar].maxnitro;
 		builtInCanvas.nitrolvltext.text = "lv" + (((carHolder.cars[currentCar].nitro - carHolder.cars[currentCar].minnitro) / 5) + 1).ToString();
 
-		builtInCanvas.brakeSlider.value = (float)carHolder.cars[currentCar].brake;
-		builtInCanvas.maxbrakeSlider.value = (float)carHolder.cars[currentCar].maxbrake;
+		builtInCanvas.brakeSlider.value = carHolder.cars[currentCar].brake;
+		builtInCanvas.maxbrakeSlider.value = carHolder.cars[currentCar].maxbrake;
 		builtInCanvas.brakelvltext.text = "lv" + (((carHolder.cars[currentCar].brake - carHolder.cars[currentCar].minbrake) / 5) + 1).ToString();
 
 		builtInCanvas.powertext.text = carHolder.cars[currentCar].power.ToString() + " / " + carHolder.cars[currentCar].maxPower;
@@ -309,17 +309,17 @@ public class MyMenuManager : MonoBehaviour {
 				 break;
 		}
 
-		builtInCanvas.powerSlider.value = (float)carHolder.cars[currentCar].power;
-		builtInCanvas.maxpowerSlider.value = (float)carHolder.cars[currentCar].maxPower;
+		builtInCanvas.powerSlider.value = carHolder.cars[currentCar].power;
+		builtInCanvas.maxpowerSlider.value = carHolder.cars[currentCar].maxPower;
 		builtInCanvas.powerlvltext.text = "lv" + (((carHolder.cars[currentCar].power - carHolder.cars[currentCar].minPower) / 5) + 1).ToString();
 
 
-		builtInCanvas.nitroSlider.value = (float)carHolder.cars[currentCar].nitro;
-		builtInCanvas.maxnitroSlider.value = (float)carHolder.cars[currentCar].maxnitro;
+		builtInCanvas.nitroSlider.value = carHolder.cars[currentCar].nitro;
+		builtInCanvas.maxnitroSlider.value = carHolder.cars[currentCar].maxnitro;
 		builtInCanvas.nitrolvltext.text = "lv" + (((carHolder.cars[currentCar].nitro - carHolder.cars[currentCar].minnitro) / 5) + 1).ToString();
 
-		builtInCanvas.brakeSlider.value = (float)carHolder.cars[currentCar].brake;
-		builtInCanvas.maxbrakeSlider.value = (float)carHolder.cars[currentCar].maxbrake;
+		builtInCanvas.brakeSlider.value = carHolder.cars[currentCar].brake;
+		builtInCanvas.maxbrakeSlider.value = carHolder.cars[currentCar].maxbrake;
 		builtInCanvas.brakelvltext.text = "lv" + (((carHolder.cars[currentCar].brake - carHolder.cars[currentCar].minbrake) / 5) + 1).ToString();
 
 		builtInCanvas.powertext.text = carHolder.cars[currentCar].power.ToString() + " / " + carHolder.cars[currentCar].maxPower;
