@@ -167,10 +167,8 @@ public class MyMenuManager : MonoBehaviour {
 		// New players start with 1000. "C0" shows the amount as currency with no decimals, using
 		// the current culture's symbol.
 		money = PlayerPrefs.GetInt("Money", 1000);
-		{
-			foreach (var item in moneyTexts.moneyText) {
-				item.text = money.ToString("C0");
-			}
+		foreach (var item in moneyTexts.moneyText) {
+			item.text = money.ToString("C0");
 		}
 	}
 
